@@ -258,5 +258,11 @@ public class BaseQuest : MonoBehaviour {
 	virtual public void Main(){
 
 	}
+
+	// each quest's own Start, window sizes, GUI and timer replace these
+	virtual public IEnumerator Start(){ yield break; }
+	virtual public void UpdateWindowsSizes(){}
+	virtual public void OnGUI(){}
+	virtual public void TimeFunc(){}
 	
 }

@@ -114,7 +114,7 @@ public class Life : MonoBehaviour {
 				if (playerObject) {
 					ChangeVehicle_Player playerScript = playerObject.GetComponent("ChangeVehicle_Player") as ChangeVehicle_Player;
 					// A vehicle being driven forces the player out before the object is removed.
-					if ( playerScript && playerScript.isDriving && (playerScript.GetActualVehicle()== transform) )	// tah dirigindo
+					if ( playerScript && ChangeVehicle_Player.isDriving && (playerScript.GetActualVehicle()== transform) )	// tah dirigindo
 						playerScript.LeaveVehicle();
 				}
 

@@ -49,7 +49,7 @@ public class MineAgua : MonoBehaviour {
 				// Scales the hit distance by the ratio of heights to estimate where the view line
 				// crosses the water plane: a height drop of 10 to the hit, 5 to the water and a
 				// hit distance of 20 gives 10.
-				float distanceToWaterReal = yDistance/yDistanceToWater * dist;
+				float distanceToWaterReal = yDistanceToWater/yDistance * dist;
 
 				if (  distanceToWaterReal < distanceTreshHold) {
 					if ( ( Input.GetButtonDown("Interact") || Input.GetButtonDown("Fire1") ) ) {

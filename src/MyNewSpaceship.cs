@@ -11,7 +11,7 @@ public class MyNewSpaceship : BaseQuest
 {
     public override IEnumerator Start()
     {
-        Initialization("MyNewSpaceship", 9, BaseQuest.ItemType.INVALID, Vector3.zero);
+        Initialization("MyNewSpaceship", 9, ItemType.INVALID, Vector3.zero);
 
         // The two-second wait comes before the quest window arrays are touched, so those entries
         // are written only after it.

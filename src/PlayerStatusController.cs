@@ -88,8 +88,8 @@ public class PlayerStatusController : MonoBehaviour {
 	public virtual void SetActive (bool flag) {
 		Component script = active_script as Component;
 		if (script) {
-			// Sets a public field or property named "activate", whatever the concrete script type.
-			System.Reflection.FieldInfo field = script.GetType().GetField("activate");
+			// Sets a field (public or private) or public property named "activate", whatever the script type.
+			System.Reflection.FieldInfo field = script.GetType().GetField("activate", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
 			if (field != null) {
 				field.SetValue(script, flag);
 			} else {

@@ -4,9 +4,9 @@ public class Statistics : MonoBehaviour {
 	public int Score;
 	
 	/// <summary>
-	/// Each call adds exactly one point, with no upper limit.
+	/// Each call adds the points it is given, with no upper limit.
 	/// </summary>
-	public void AddScore(){
-		Score = Score + 1;
+	public void AddScore(int points){
+		Score = Score + points;
 	}
 }

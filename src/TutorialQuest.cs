@@ -12,11 +12,11 @@ public class TutorialQuest : BaseQuest
         // breaks this quest.
         Transform npc = GameObject.Find("/NPCs/NPCIntroduction").transform;
 
-        Initialization("TutorialQuest", 0, BaseQuest.ItemType.INVALID, Vector3.zero);
+        Initialization("TutorialQuest", 0, ItemType.INVALID, Vector3.zero);
 
         // AddNpc(transform do NPC, onde ta o rodinha, onde ativa as particulas, onde ativa o icone, rotacionar em Y?)
         AddNpc(npc, 2, 4, 4, true);
-        AddItemNeeded(npc, BaseQuest.ItemType.Roda, 2);
+        AddItemNeeded(npc, ItemType.Roda, 2);
 
         // Deliveries are polled once a second starting one second in, rather than checked on an
         // event.
