@@ -85,3 +85,88 @@ public class FrameJobsTests
         Assert.Equal(new Rect((Screen.width - 32) / 2, (Screen.height - 16) / 2, 32, 16), drawn.rect);
     }
 }
+
+public class SceneHelperTests
+{
+    [Fact]
+    public void ItemLabelShowsTheTypeAndStaysUprightAndDefaultModelIsReplaced()
+    {
+        GamePlayScene.Reset();
+        var item = Item.CreateItem(ItemType.Pedra, new Vector3(0, 1, 0));
+        item.rigidbody.isKinematic = true;
+        var label = GamePlayScene.Make("Label", new Vector3(0, 2, 0), item.transform);
+        var text = label.AddComponent<TextMesh>();
+        label.AddComponent<SetTextToItemType>();
+        label.AddComponent<StayAtLocalPosition>();
+        var shadow = GamePlayScene.Make("Shadow", new Vector3(0, 0.5f, 0), item.transform);
+        shadow.AddComponent<lookDown>();
+        Engine.Step();
+        item.transform.position = new Vector3(5, 1, 5);
+        item.transform.rotation = Quaternion.Euler(40, 90, 30);
+        Engine.Step();
+        Assert.Equal("Pedra", text.text);
+        Assert.Equal(new Vector3(5, 2, 5), label.transform.position);
+        Assert.True(Vector3.Distance(label.transform.up, Vector3.up) < 0.01f);
+        Assert.True(Vector3.Distance(shadow.transform.forward, Vector3.down) < 0.01f);
+        Assert.Equal(new Vector3(5, 0.5f, 5), shadow.transform.position);
+
+        Resources.Register("ItemPrefab_Madeira", GamePlayScene.ItemPrefab(ItemType.Madeira));
+        var placed = (GameObject)Object.Instantiate(Resources.Load("ItemPrefab_Default"), new Vector3(9, 1, 9), Quaternion.identity);
+        ((Item)placed.GetComponent("Item")).mItemType = ItemType.Madeira;
+        placed.AddComponent<DefaultItemCheck>();
+        Engine.Step();
+        Assert.False(placed);
+        var model = Assert.Single(Engine.SceneObjects, o => o.name == "ItemMadeira(Clone)");
+        Assert.Equal((9f, 9f), (model.transform.position.x, model.transform.position.z));
+    }
+
+    [Fact]
+    public void SceneHelpersDoWhatTheirCodeSays()
+    {
+        GamePlayScene.Reset();
+        var owner = GamePlayScene.Make("Waypoint", new Vector3(10, 0, 10));
+        var particle = GamePlayScene.Make("Particle", new Vector3(0, 3, 0));
+        var mover = owner.AddComponent<QuestWaypointParticlesMover>();
+        mover.particle = particle.transform;
+        var line = GamePlayScene.Make("SinLine", new Vector3(1, 2, 3)).AddComponent<SinLine>();
+        var parent = GamePlayScene.Make("Hidden", Vector3.zero);
+        var child = GamePlayScene.Make("child", Vector3.zero, parent.transform).AddComponent<MeshRenderer>();
+        var grandchild = GamePlayScene.Make("grandchild", Vector3.zero, child.transform).AddComponent<MeshRenderer>();
+        parent.AddComponent<HideChildrem>();
+        var timed = GamePlayScene.Make("Timed", Vector3.zero);
+        timed.active = false;
+        var timedRenderer = timed.AddComponent<MeshRenderer>();
+        timed.AddComponent<TimedHide>().timeOut = 0.5f;
+        timed.active = true;
+        var cam = GamePlayScene.Make("Cam", new Vector3(0, 0, -10)).AddComponent<Camera>();
+        var pointer = GamePlayScene.Make("Pointer", Vector3.zero).AddComponent<PointToCamera>();
+        pointer.cam = cam;
+        var terrains = new Terrain[5];
+        for (int i = 0; i < 5; i++) terrains[i] = GamePlayScene.Make("T" + i, Vector3.zero).AddComponent<Terrain>();
+        var neighbors = terrains[0].gameObject.AddComponent<SetNeighbors>();
+        (neighbors.leftTerrain, neighbors.upTerrain, neighbors.rightTerrain, neighbors.downTerrain) = (terrains[1], terrains[2], terrains[3], terrains[4]);
+        var effect = GameObject.Find("ParticleControl") ?? GamePlayScene.Make("ParticleControl", Vector3.zero);
+        var particles = effect.AddComponent<SetParticleEffect>();
+        particles.particle1 = GamePlayScene.Make("p1", Vector3.zero).AddComponent<ParticleEmitter>();
+        particles.particle2 = GamePlayScene.Make("p2", Vector3.zero).AddComponent<ParticleEmitter>();
+        particles.particle3 = GamePlayScene.Make("p3", Vector3.zero).AddComponent<ParticleEmitter>();
+
+        Engine.Step();
+        particles.StartCoroutine(particles.StartParticleAnimation());
+        Engine.Step();
+        Assert.Equal(2, Vector3.Distance(particle.transform.position, new Vector3(10, 3, 10)), 3);
+        Assert.Equal(3, particle.transform.position.y);
+        Assert.Equal(new Vector3(1 + 19 * 0.5f, 2 + Mathf.Sin(19 + Time.time), 3), line.GetComponent<LineRenderer>().GetPosition(19));
+        Assert.True(!child.enabled && grandchild.enabled);
+        Assert.True(timedRenderer.enabled);
+        Assert.Equal((terrains[1], terrains[2], terrains[3], terrains[4]), (terrains[0].leftNeighbor, terrains[0].topNeighbor, terrains[0].rightNeighbor, terrains[0].bottomNeighbor));
+        Assert.True(Vector3.Distance(pointer.transform.forward, new Vector3(0, 0, 100010).normalized) < 0.001f);
+        Assert.True(particles.particle1.emit && particles.particle3.emit);
+        Engine.Run(0.5f);
+        Assert.False(timedRenderer.enabled);
+        Engine.Run(0.62f);
+        Assert.True(!particles.particle1.emit && particles.particle2.emit);
+        Engine.Run(0.1f);
+        Assert.False(particles.particle3.emit);
+    }
+}
