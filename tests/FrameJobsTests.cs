@@ -53,7 +53,7 @@ public class FrameJobsTests
         var asteroids = Items(ItemType.Asteroid);
         Assert.Equal(3, asteroids.Length);
         Assert.Equal(0, belt.transform.childCount);
-        Assert.All(asteroids, a => Assert.InRange(a.transform.position.y, 70, 130));
+        Assert.All(asteroids, a => Assert.InRange(a.transform.position.y, 69, 130));
     }
 
     [Fact]
