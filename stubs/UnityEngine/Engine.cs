@@ -263,7 +263,7 @@ namespace UnityEngine
             for (var t = source.GetType(); t != null && t != typeof(Object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 {
-                    if (f.IsNotSerialized || f.IsInitOnly) continue;
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute))) continue;
                     if (!f.IsPublic && t.Assembly != stub && !f.IsDefined(typeof(SerializeField))) continue;
                     f.SetValue(copy, Remap(f.GetValue(source), map));
                 }
