@@ -1,5 +1,6 @@
 // The host's part of GamePlayScene: builds in code, as blank placeholders, the objects that the scene
 // and the prefabs in Resources hold in Unity, joined as the game's scripts expect them.
+using System.Linq;
 using UnityEngine;
 
 public class PlayerRig
@@ -20,6 +21,10 @@ public static class GamePlayScene
         go.transform.position = position;
         return go;
     }
+
+    /// <summary>The scene's items of a type.</summary>
+    public static GameObject[] Items(ItemType type) =>
+        Engine.SceneObjects.Where(o => ((Item)o.GetComponent("Item"))?.GetItemType() == type).ToArray();
 
     public static BoxCollider Box(GameObject go, Vector3 size, Vector3 center)
     {

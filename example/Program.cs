@@ -17,7 +17,7 @@ public static class Program
         var npc = GameObject.Find("/NPCs/NPCIntroduction");
         var quest = (TutorialQuest)GameObject.Find("NPC_Quests").GetComponent("TutorialQuest");
         var score = (Statistics)GameObject.Find("Score").GetComponent("Statistics");
-        var stones = Engine.SceneObjects.Where(o => ((Item)o.GetComponent("Item"))?.GetItemType() == ItemType.Pedra).ToArray();
+        var stones = GamePlayScene.Items(ItemType.Pedra);
 
         Console.WriteLine("The player walks to NPCIntroduction and talks to him.");
         PlayerInput.WalkTo(rig, npc.transform.position, 5);
@@ -37,7 +37,7 @@ public static class Program
             PlayerInput.LookAt(rig, new Vector3(0, 2, 16));
             PlayerInput.Press("Interact");
             Engine.Run(3.5f);
-            var wheel = Engine.SceneObjects.FirstOrDefault(o => ((Item)o.GetComponent("Item"))?.GetItemType() == ItemType.Roda);
+            var wheel = GamePlayScene.Items(ItemType.Roda).FirstOrDefault();
             Console.WriteLine("The mixer made " + (wheel ? "a Roda" : "nothing") + "; score " + score.Score);
             if (!wheel) return 1;
             Carry(wheel, npc.transform.Find("QuestWaypoint").position, "the NPC");

@@ -4,8 +4,6 @@ using Xunit;
 
 public class CraftTests
 {
-    static GameObject[] Items(ItemType type) =>
-        Engine.SceneObjects.Where(o => ((Item)o.GetComponent("Item"))?.GetItemType() == type).ToArray();
 
     static GameObject[] Lay(params ItemType[] types) =>
         types.Select((t, i) => Item.CreateItem(t, new Vector3(i * 1.2f - 2.4f, 0.5f, 13))).ToArray();
@@ -24,9 +22,9 @@ public class CraftTests
         Assert.True(particles.particle1.emit && inputs.All(i => i.rigidbody.isKinematic));
         Assert.Equal(10, score.Score);
         Engine.Run(2.9f);
-        Assert.Empty(Items(ItemType.Carrinho));
+        Assert.Empty(GamePlayScene.Items(ItemType.Carrinho));
         Engine.Run(0.2f);
-        var cart = Assert.Single(Items(ItemType.Carrinho));
+        var cart = Assert.Single(GamePlayScene.Items(ItemType.Carrinho));
         Assert.True(Vector3.Distance(cart.transform.position, new Vector3(12, 1, 13)) < 0.1f);
         Engine.Step();
         Assert.DoesNotContain(inputs, i => i);

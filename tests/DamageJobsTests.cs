@@ -6,7 +6,6 @@ public class DamageJobsTests
 {
     static GameObject[] Named(string prefix) => Engine.SceneObjects.Where(o => o.name.StartsWith(prefix)).ToArray();
     static Life Life(GameObject o) => (Life)o.GetComponent("Life");
-    static bool IsFire(GameObject o) => ((Item)o.GetComponent("Item"))?.GetItemType() == ItemType.Fogo;
 
     static void Scene()
     {
@@ -91,10 +90,10 @@ public class DamageJobsTests
         Assert.Contains("dano fodastico de Explosion", Debug.log);
 
         fire.SendMessage("SelfMultiply");
-        Assert.DoesNotContain(Engine.SceneObjects, IsFire);
+        Assert.Empty(GamePlayScene.Items(ItemType.Fogo));
         fire.SendMessage("SelfMultiplyStart", burn);
         fire.SendMessage("SelfMultiply");
-        var made = Assert.Single(Engine.SceneObjects, IsFire);
+        var made = Assert.Single(GamePlayScene.Items(ItemType.Fogo));
         Assert.True(Vector3.Distance(made.transform.position, fire.transform.position) < 2);
     }
 

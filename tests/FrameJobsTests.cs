@@ -6,8 +6,6 @@ using Xunit;
 
 public class FrameJobsTests
 {
-    static GameObject[] Items(ItemType type) =>
-        Engine.SceneObjects.Where(o => ((Item)o.GetComponent("Item"))?.GetItemType() == type).ToArray();
     static GameObject[] AllItems() => Engine.SceneObjects.Where(o => o.GetComponent("Item")).ToArray();
 
     [Fact]
@@ -50,7 +48,7 @@ public class FrameJobsTests
         for (int i = 0; i < 3; i++) GamePlayScene.Make("marker" + i, new Vector3(i * 50, 100, 0), belt.transform);
         GamePlayScene.Make("Belt", Vector3.zero).AddComponent<asteroids_position>().cinturao = belt.transform;
         Engine.Step();
-        var asteroids = Items(ItemType.Asteroid);
+        var asteroids = GamePlayScene.Items(ItemType.Asteroid);
         Assert.Equal(3, asteroids.Length);
         Assert.Equal(0, belt.transform.childCount);
         Assert.All(asteroids, a => Assert.InRange(a.transform.position.y, 69, 130));

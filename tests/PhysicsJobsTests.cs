@@ -4,8 +4,6 @@ using Xunit;
 
 public class PhysicsJobsTests
 {
-    static GameObject[] Items(ItemType type) =>
-        Engine.SceneObjects.Where(o => ((Item)o.GetComponent("Item"))?.GetItemType() == type).ToArray();
 
     static PlayerRig Scene()
     {
@@ -30,17 +28,17 @@ public class PhysicsJobsTests
         Engine.Step();
         PlayerInput.LookAt(rig, mine.transform.position);
         PlayerInput.Press("Interact");
-        var stone = Assert.Single(Items(ItemType.Pedra));
+        var stone = Assert.Single(GamePlayScene.Items(ItemType.Pedra));
         Assert.True(Vector3.Distance(stone.transform.position, rig.head.transform.position + rig.head.transform.forward * 5) < 0.1f);
         Assert.Equal(0, script.elementsBufferSize);
         Assert.True(mine.transform.localScale.x < 0.1f);
         PlayerInput.Press("Interact");
-        Assert.Single(Items(ItemType.Pedra));
+        Assert.Single(GamePlayScene.Items(ItemType.Pedra));
         Engine.Run(2);
         Assert.Equal(1, script.elementsBufferSize);
         Assert.Equal(0.5f, mine.transform.localScale.x, 1);
         PlayerInput.Press("Interact");
-        Assert.Equal(2, Items(ItemType.Pedra).Length);
+        Assert.Equal(2, GamePlayScene.Items(ItemType.Pedra).Length);
     }
 
     [Fact]
@@ -53,13 +51,13 @@ public class PhysicsJobsTests
         mine.create_qty = 2;
         mine.createPos = GamePlayScene.Make("createPos", new Vector3(0, 1, 0)).transform;
         Engine.Run(66);
-        var metals = Items(ItemType.Metal);
+        var metals = GamePlayScene.Items(ItemType.Metal);
         Assert.Equal(2, metals.Length);
         Engine.Run(33);
-        Assert.Equal(2, Items(ItemType.Metal).Length);
+        Assert.Equal(2, GamePlayScene.Items(ItemType.Metal).Length);
         Object.Destroy(metals[0]);
         Engine.Run(33);
-        Assert.Equal(2, Items(ItemType.Metal).Length);
+        Assert.Equal(2, GamePlayScene.Items(ItemType.Metal).Length);
     }
 
     [Fact]
@@ -74,13 +72,13 @@ public class PhysicsJobsTests
         var water = GamePlayScene.Make("Lago", Vector3.zero).AddComponent<MineAgua>();
         Engine.Step();
         PlayerInput.Press("Interact");
-        var agua = Assert.Single(Items(ItemType.Agua));
+        var agua = Assert.Single(GamePlayScene.Items(ItemType.Agua));
         Assert.True(Vector3.Distance(agua.transform.position, head.transform.position + head.transform.forward * 5) < 0.1f);
         PlayerInput.Press("Fire1");
-        Assert.Single(Items(ItemType.Agua));
+        Assert.Single(GamePlayScene.Items(ItemType.Agua));
         Engine.Run(10);
         PlayerInput.Press("Fire1");
-        Assert.Equal(2, Items(ItemType.Agua).Length);
+        Assert.Equal(2, GamePlayScene.Items(ItemType.Agua).Length);
     }
 
     [Fact]

@@ -18,10 +18,11 @@ public class QuestJobsTests
         GamePlayScene.Npc(name, position, waypoint, rig.player.transform, chats.Select((c, i) =>
             (c.type, Enumerable.Range(1, c.balloons).Select(b => name + " " + (i + 1) + "." + b).ToArray())).ToArray());
 
+    /// <summary>Greeting, the quest's chat, the chat while it runs, the reward chat.</summary>
+    static readonly (TALK_TYPE, int)[] FourChats = { (TALK_TYPE.NEXT_CHAT, 1), (TALK_TYPE.NEXT_CHAT, 1), (TALK_TYPE.LOOP, 1), (TALK_TYPE.ONE_TIME, 1) };
+
     static T Quest<T>() where T : BaseQuest => GamePlayScene.Make("NPC_Quests", Vector3.zero).AddComponent<T>();
     static QuestInfo Window(int id) => ((JanelaQuest)GameObject.Find("GUI").GetComponent("JanelaQuest")).questsInfoArray[id];
-    static GameObject[] Items(ItemType type) =>
-        Engine.SceneObjects.Where(o => ((Item)o.GetComponent("Item"))?.GetItemType() == type).ToArray();
 
     static string Shown(NPCTalk npc) => npc.gameObject.GetComponentsInChildren<TextMesh>().FirstOrDefault(t => t.renderer.enabled)?.text;
 
@@ -87,14 +88,14 @@ public class QuestJobsTests
         Engine.Step();
         Drop(ItemType.Roda, waypoint.position, 1);
         Engine.Run(2);
-        Assert.Single(Items(ItemType.Roda));
+        Assert.Single(GamePlayScene.Items(ItemType.Roda));
         PlayerInput.WalkTo(rig, npc.transform.position, 5);
         Talk(npc, 5);
         Assert.Equal(STATUS_QUEST.ACTIVED, quest.questStatus);
         Assert.True(waypoint.Find("ReturnParticles").particleEmitter.emit);
         Drop(ItemType.Roda, waypoint.position, 1);
         Engine.Run(3);
-        Assert.Empty(Items(ItemType.Roda));
+        Assert.Empty(GamePlayScene.Items(ItemType.Roda));
         Assert.Equal((STATUS_QUEST.COMPLETED, STATUS_QUEST.COMPLETED, 4), (quest.questStatus, Window(0).quest_status, npc.ActualChat));
         Assert.False(waypoint.Find("ReturnParticles").particleEmitter.emit);
     }
@@ -121,7 +122,7 @@ public class QuestJobsTests
     {
         Scene();
         var npc = Npc("NPCLenhador", new Vector3(0, 0, 5), new Vector3(0, 0.5f, 9),
-            (TALK_TYPE.NEXT_CHAT, 1), (TALK_TYPE.NEXT_CHAT, 1), (TALK_TYPE.LOOP, 1), (TALK_TYPE.ONE_TIME, 1));
+            FourChats);
         var quest = Quest<LumberjackWantsFish>();
         Engine.Step();
         Talk(npc, 4);
@@ -132,9 +133,9 @@ public class QuestJobsTests
         Drop(ItemType.Peixe, new Vector3(0, 0.5f, 9), 1);
         Engine.Run(3);
         Assert.Equal((STATUS_QUEST.COMPLETED, STATUS_QUEST.COMPLETED, 4), (quest.questStatus, Window(4).quest_status, npc.ActualChat));
-        Assert.Empty(Items(ItemType.Bicicleta));
+        Assert.Empty(GamePlayScene.Items(ItemType.Bicicleta));
         Talk(npc, 2);
-        var bike = Assert.Single(Items(ItemType.Bicicleta));
+        var bike = Assert.Single(GamePlayScene.Items(ItemType.Bicicleta));
         Assert.Equal((0f, 10f), (bike.transform.position.x, bike.transform.position.z));
     }
 
@@ -143,7 +144,7 @@ public class QuestJobsTests
     {
         Scene();
         var npc = Npc("NPCFisherman", new Vector3(0, 0, 5), new Vector3(0, 0.5f, 9),
-            (TALK_TYPE.NEXT_CHAT, 1), (TALK_TYPE.NEXT_CHAT, 1), (TALK_TYPE.LOOP, 1), (TALK_TYPE.ONE_TIME, 1));
+            FourChats);
         var quest = Quest<Fisherman>();
         Engine.Step();
         Talk(npc, 4);
@@ -154,13 +155,13 @@ public class QuestJobsTests
         ChangeVehicle_Player.isDriving = true;
         Drop(ItemType.Carrinho, new Vector3(0, 0.5f, 9), 1);
         Engine.Run(3);
-        Assert.Single(Items(ItemType.Carrinho));
+        Assert.Single(GamePlayScene.Items(ItemType.Carrinho));
         ChangeVehicle_Player.isDriving = false;
         Engine.Run(3);
-        Assert.Empty(Items(ItemType.Carrinho));
+        Assert.Empty(GamePlayScene.Items(ItemType.Carrinho));
         Assert.Equal((STATUS_QUEST.COMPLETED, STATUS_QUEST.COMPLETED, 4), (quest.questStatus, Window(5).quest_status, npc.ActualChat));
         Talk(npc, 2);
-        Assert.Single(Items(ItemType.Vara_de_Pesca));
+        Assert.Single(GamePlayScene.Items(ItemType.Vara_de_Pesca));
     }
 
     [Fact]

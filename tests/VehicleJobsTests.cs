@@ -36,13 +36,21 @@ public class VehicleJobsTests
         ((PlayerStatusController)vehicle.GetComponent("PlayerStatusController")).SetActive(on);
     }
 
-    [Fact]
-    public void Interact2SeatsThePlayerActivatesTheVehicleAndLeavesIt()
+    static Carrinho Cart(Vector3 position)
     {
-        var cart = Vehicle("Cart", INTERACT2_TYPE.CARRINHO, new Vector3(0, 0.5f, 5), new Vector3(2, 1, 3), 100);
+        var cart = Vehicle("Carrinho", INTERACT2_TYPE.CARRINHO, position, new Vector3(2, 1, 3), 100);
         var script = cart.AddComponent<Carrinho>();
         script.frontWheels = Part(cart, "frontWheels", Vector3.forward);
         script.maxSpeed = 10;
+        script.groundTreshHold = 0.6f;
+        return script;
+    }
+
+    [Fact]
+    public void Interact2SeatsThePlayerActivatesTheVehicleAndLeavesIt()
+    {
+        var script = Cart(new Vector3(0, 0.5f, 5));
+        var cart = script.gameObject;
         var rig = GamePlayScene.Player(Vector3.zero);
         Engine.Step();
         PlayerInput.LookAt(rig, cart.transform.position);
@@ -118,11 +126,8 @@ public class VehicleJobsTests
     [Fact]
     public void CartIsPushedByVerticalWhileActiveAndGroundedAndSteersItsFrontWheels()
     {
-        var cart = Vehicle("Carrinho", INTERACT2_TYPE.CARRINHO, new Vector3(0, 0.5f, 0), new Vector3(2, 1, 3), 100);
-        var script = cart.AddComponent<Carrinho>();
-        script.frontWheels = Part(cart, "frontWheels", Vector3.forward);
-        script.maxSpeed = 10;
-        script.groundTreshHold = 0.6f;
+        var script = Cart(new Vector3(0, 0.5f, 0));
+        var cart = script.gameObject;
         Engine.Run(1.5f);
         Hold("Vertical", 1, 1);
         Assert.Equal(0, cart.transform.position.z, 2);
