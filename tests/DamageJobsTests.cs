@@ -112,6 +112,7 @@ public class DamageJobsTests
         bomb.SendMessage("ApplyDamage", 1f);
         Engine.Step();
         Assert.False(bomb || near);
+        Assert.Equal(10, Named("Fragment").Length);
         Assert.Equal(1, Life(far).life);
         var made = Assert.Single(Named("Explosion(Clone)"));
         Assert.Equal(new Vector3(0, 0.5f, 0), made.transform.position);

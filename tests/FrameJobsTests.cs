@@ -61,13 +61,14 @@ public class FrameJobsTests
         GamePlayScene.Make("Cursor", Vector3.zero).AddComponent<LockCursor>();
         Engine.Step();
         Assert.True(Screen.lockCursor);
+        Time.timeScale = 0.5f;
         Pause.PauseUnPauseGame();
         Engine.Step();
         Assert.True(Pause.IsGamePaused());
         Assert.True(Time.timeScale < 0.001f && AudioListener.pause && !Screen.lockCursor);
         Pause.PauseUnPauseGame();
         Engine.Step();
-        Assert.Equal(1, Time.timeScale);
+        Assert.Equal(0.5f, Time.timeScale);
         Assert.True(!AudioListener.pause && Screen.lockCursor);
     }
 
@@ -112,8 +113,11 @@ public class SceneHelperTests
         var placed = (GameObject)Object.Instantiate(Resources.Load("ItemPrefab_Default"), new Vector3(9, 1, 9), Quaternion.identity);
         ((Item)placed.GetComponent("Item")).mItemType = ItemType.Madeira;
         placed.AddComponent<DefaultItemCheck>();
+        var kept = Item.CreateItem(ItemType.Terra, new Vector3(-9, 1, 9));
+        kept.AddComponent<DefaultItemCheck>();
         Engine.Step();
         Assert.False(placed);
+        Assert.True(kept);
         var model = Assert.Single(Engine.SceneObjects, o => o.name == "ItemMadeira(Clone)");
         Assert.Equal((9f, 9f), (model.transform.position.x, model.transform.position.z));
     }

@@ -77,6 +77,10 @@ public class PhysicsJobsTests
         PlayerInput.Press("Fire1");
         Assert.Single(GamePlayScene.Items(ItemType.Agua));
         Engine.Run(10);
+        camera.transform.rotation = Quaternion.Euler(3, 0, 0);
+        PlayerInput.Press("Fire1");
+        Assert.Single(GamePlayScene.Items(ItemType.Agua));
+        camera.transform.rotation = Quaternion.Euler(30, 0, 0);
         PlayerInput.Press("Fire1");
         Assert.Equal(2, GamePlayScene.Items(ItemType.Agua).Length);
     }
