@@ -52,6 +52,10 @@ public class VehicleJobsTests
         var script = Cart(new Vector3(0, 0.5f, 5));
         var cart = script.gameObject;
         var rig = GamePlayScene.Player(Vector3.zero);
+        var wall = GamePlayScene.Make("Wall", new Vector3(0, 3.3f, -3.5f));
+        GamePlayScene.Box(wall, new Vector3(4, 1, 1), Vector3.zero);
+        var look = wall.AddComponent<MeshRenderer>();
+        var original = look.sharedMaterial;
         Engine.Step();
         PlayerInput.LookAt(rig, cart.transform.position);
         PlayerInput.Press("Interact2");
@@ -64,6 +68,8 @@ public class VehicleJobsTests
         Engine.Step();
         Assert.Equal(18, Vector3.Distance(rig.camera.transform.position, cart.transform.position), 2);
         Assert.True(Vector3.Distance(rig.camera.transform.forward, (cart.transform.position - rig.camera.transform.position).normalized) < 0.01f);
+        Engine.Step();
+        Assert.Equal(("Transparent/Diffuse", 0.3f), (look.sharedMaterial.shader.name, look.sharedMaterial.color.a));
 
         PlayerInput.Press("Interact2");
         Assert.False(ChangeVehicle_Player.isDriving || Active(script) || rig.player.collider.isTrigger);
@@ -71,6 +77,8 @@ public class VehicleJobsTests
         Assert.Equal(new Vector3(-3, 0.5f, 5), rig.player.transform.position);
         Assert.True(rig.walker.enabled);
         Assert.Same(rig.cameraTarget.transform, rig.cameraControl.target);
+        Engine.Step(2);
+        Assert.Same(original, look.sharedMaterial);
     }
 
     [Fact]
