@@ -46,9 +46,6 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
             Engine.Instantiate(original, position, rotation);
-        public static Object Instantiate(Object original) =>
-            Engine.Instantiate(original, ((original as GameObject)?.transform ?? (original as Component).transform).position,
-                ((original as GameObject)?.transform ?? (original as Component).transform).rotation);
     }
 
     public class GameObject : Object
@@ -87,7 +84,6 @@ namespace UnityEngine
         public Component GetComponent(Type type) => components.FirstOrDefault(c => c && type.IsInstanceOfType(c));
         public Component GetComponent(string type) => components.FirstOrDefault(c => c && c.GetType().Name == type);
         public T GetComponent<T>() where T : Component => (T)GetComponent(typeof(T));
-        public Component[] GetComponents(Type type) => components.Where(c => c && type.IsInstanceOfType(c)).ToArray();
         public T[] GetComponentsInChildren<T>() where T : Component =>
             components.OfType<T>().Where(c => c).Concat(trans.children.SelectMany(t => t.gameObject.GetComponentsInChildren<T>())).ToArray();
 
@@ -238,7 +234,6 @@ namespace UnityEngine
         }
         public Transform root => parentT == null ? this : parentT.root;
         public int childCount => children.Count;
-        public Transform GetChild(int i) => children[i];
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
         public bool IsChildOf(Transform t) => this == t || (parentT != null && parentT.IsChildOf(t));
 

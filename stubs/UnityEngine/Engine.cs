@@ -289,7 +289,6 @@ namespace UnityEngine
         public static float deltaTime = Engine.FrameTime;
         public static float time => (float)Engine.time;
         public static float fixedTime => (float)Engine.time;
-        public static int frameCount => Engine.frame;
     }
 
     public static class Debug
