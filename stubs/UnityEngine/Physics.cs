@@ -175,9 +175,6 @@ namespace UnityEngine
     {
         public GameObject gameObject;
         public Collider collider;
-        public Rigidbody rigidbody;
-        public Vector3 relativeVelocity;
-        public Transform transform => gameObject.transform;
     }
 
     public static class Physics
@@ -301,11 +298,7 @@ namespace UnityEngine
 
         static void Send(Collider self, Collider other, bool trigger, string phase)
         {
-            object arg = trigger ? (object)other : new Collision
-            {
-                gameObject = other.gameObject, collider = other, rigidbody = other.attachedRigidbody,
-                relativeVelocity = (other.attachedRigidbody ? other.attachedRigidbody.v : Vector3.zero) - (self.attachedRigidbody ? self.attachedRigidbody.v : Vector3.zero)
-            };
+            object arg = trigger ? (object)other : new Collision { gameObject = other.gameObject, collider = other };
             string message = (trigger ? "OnTrigger" : "OnCollision") + phase;
             self.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
             var body = self.attachedRigidbody;
