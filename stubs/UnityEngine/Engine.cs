@@ -50,7 +50,7 @@ namespace UnityEngine
         {
             frame++;
             foreach (var mb in Behaviours(false))
-                if (!mb.started && mb.enabled && mb)
+                if (!mb.started)
                 {
                     mb.started = true;
                     if (Call(mb, "Start") is IEnumerator routine) StartCoroutine(mb, routine);
@@ -82,8 +82,7 @@ namespace UnityEngine
 
         static void Broadcast(string method)
         {
-            foreach (var mb in Behaviours(true))
-                if (mb && mb.enabled) Call(mb, method);
+            foreach (var mb in Behaviours(true)) Call(mb, method);
         }
 
         /// <summary>Methods of that name, most derived declaration first, public or not.</summary>

@@ -182,7 +182,8 @@ namespace UnityEngine
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
         internal static HashSet<(Collider, Collider, bool)> contacts = new HashSet<(Collider, Collider, bool)>();
 
-        static IEnumerable<T> Live<T>() where T : Component =>
+        /// <summary>The live components of that kind on the scene's active objects.</summary>
+        internal static IEnumerable<T> Live<T>() where T : Component =>
             Engine.objects.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>().Where(c => c).ToArray());
         static IEnumerable<Collider> Shapes() => Live<Collider>().Where(c => c.HasShape);
 
@@ -370,8 +371,7 @@ namespace UnityEngine
     {
         public TerrainData terrainData;
         public Terrain leftNeighbor, topNeighbor, rightNeighbor, bottomNeighbor;
-        public static Terrain activeTerrain => Engine.SceneObjects.Where(g => g.activeInHierarchy)
-            .Select(g => g.GetComponent(typeof(Terrain)) as Terrain).FirstOrDefault(t => t);
+        public static Terrain activeTerrain => Physics.Live<Terrain>().FirstOrDefault();
         public void SetNeighbors(Terrain left, Terrain top, Terrain right, Terrain bottom)
         {
             leftNeighbor = left; topNeighbor = top; rightNeighbor = right; bottomNeighbor = bottom;
