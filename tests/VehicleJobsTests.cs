@@ -182,6 +182,10 @@ public class VehicleJobsTests
         Assert.True(bike.transform.position.z > 0.5f);
         Assert.True(Quaternion.Angle(still, model.transform.rotation) > 1);
         Assert.Equal(model.transform.rotation, pedal.transform.rotation);
+        Input.Set("Vertical", 1);
+        Hold("Horizontal", -1, 1.5f);
+        Input.Set("Vertical", 0);
+        Assert.InRange(bike.transform.eulerAngles.y, 270, 350);
     }
 
     [Fact]

@@ -159,7 +159,7 @@ namespace UnityEngine
         {
             foreach (var c in coroutines.ToArray())
             {
-                if (!c.done && !c.owner) c.done = true;
+                if (!c.done && (!c.owner || c.owner.gameObject.isAsset)) c.done = true;
                 if (c.done) { coroutines.Remove(c); continue; }
                 bool ready = c.wait is WaitForSeconds w ? time >= w.until - 1e-6
                     : c.wait is Coroutine other ? other.done
@@ -175,7 +175,7 @@ namespace UnityEngine
         {
             foreach (var inv in invokes.ToArray())
             {
-                if (!inv.owner) { invokes.Remove(inv); continue; }
+                if (!inv.owner || inv.owner.gameObject.isAsset) { invokes.Remove(inv); continue; }
                 if (time < inv.due - 1e-6 || !inv.owner.gameObject.activeInHierarchy) continue;
                 if (inv.rate < 0) invokes.Remove(inv);
                 else inv.due += Math.Max(inv.rate, FrameTime);

@@ -30,6 +30,11 @@ namespace UnityEngine
         }
         public void Sleep() { v = w = force = torque = Vector3.zero; sleeping = true; }
         internal Vector3 PointVelocity(Vector3 p) => v + Vector3.Cross(w, p - worldCenterOfMass);
+        /// <summary>Moment of inertia of a solid ball as large as the body's largest collider (0.5 at least).</summary>
+        internal float Inertia
+        {
+            get { float r = Math.Max(0.5f, Physics.Live<Collider>().Where(c => c.HasShape && c.attachedRigidbody == this).Select(c => c.Radius).DefaultIfEmpty(0.5f).Max()); return 0.4f * mass * r * r; }
+        }
     }
 
     public class Collider : Component
@@ -135,8 +140,8 @@ namespace UnityEngine
         public Collider collider;
     }
 
-    /// <summary>A wheel: grounded when there is ground within radius plus suspension below it; its motor
-    /// torque drives the attached body along the wheel's forward while grounded.</summary>
+    /// <summary>A wheel: grounded when there is ground within radius plus suspension below it; while grounded
+    /// its motor torque drives the attached body along the wheel's forward and it grips sideways.</summary>
     public class WheelCollider : Collider
     {
         public float radius = 0.5f, suspensionDistance = 0.3f, motorTorque;
@@ -158,7 +163,13 @@ namespace UnityEngine
             if (!body) return;
             float r = radius * transform.lossyScale.y;
             currentRpm = Vector3.Dot(body.PointVelocity(transform.position), transform.forward) / (2 * Mathf.PI * r) * 60;
-            if (motorTorque != 0 && isGrounded) body.AddForceAtPosition(transform.forward * (motorTorque / r), transform.position);
+            if (!isGrounded) return;
+            if (motorTorque != 0) body.AddForceAtPosition(transform.forward * (motorTorque / r), transform.position);
+            // the grip: an impulse at the wheel that stops the body sliding along the wheel's right there
+            Vector3 side = transform.right, arm = Vector3.Cross(transform.position - body.worldCenterOfMass, side);
+            float inertia = body.Inertia, impulse = -Vector3.Dot(body.PointVelocity(transform.position), side) / (1 / body.mass + arm.sqrMagnitude / inertia);
+            body.v += side * (impulse / body.mass);
+            body.w += arm * (impulse / inertia);
         }
     }
 
@@ -225,8 +236,7 @@ namespace UnityEngine
                 if (rb.isKinematic || rb.sleeping) { rb.force = rb.torque = Vector3.zero; continue; }
                 rb.v += (rb.force / rb.mass + (rb.useGravity ? gravity : Vector3.zero)) * dt;
                 rb.v *= Mathf.Clamp01(1 - rb.drag * dt);
-                float r = Math.Max(0.5f, shapes.Where(c => c.attachedRigidbody == rb).Select(c => c.Radius).DefaultIfEmpty(0.5f).Max());
-                rb.w += rb.torque / (0.4f * rb.mass * r * r) * dt;
+                rb.w += rb.torque / rb.Inertia * dt;
                 rb.w *= Mathf.Clamp01(1 - rb.angularDrag * dt);
                 rb.force = rb.torque = Vector3.zero;
                 var com = rb.worldCenterOfMass;
