@@ -151,6 +151,7 @@ public class AddictedToRace : BaseQuest
     {
         // Completion turns off the target effect and sets each NPC's end-quest chat.
         alvo.emit = false;
+        RuntimeServices.SetProperty(janelaQuestScript.questsInfoArray[questID], "quest_status", STATUS_QUEST.COMPLETED);
         NPCQuestInfo npc;
         IEnumerator iterator = UnityRuntimeServices.GetEnumerator(npcInfo);
         while (iterator.MoveNext())

@@ -194,7 +194,7 @@ public class QuestJobsTests
         Engine.Run(20);
         rig.player.transform.position = new Vector3(0, 0, 6);
         Engine.Run(1);
-        Assert.Equal((STATUS_QUEST.COMPLETED, 3), (quest.questStatus, npc.ActualChat));
+        Assert.Equal((STATUS_QUEST.COMPLETED, STATUS_QUEST.COMPLETED, 3), (quest.questStatus, Window(8).quest_status, npc.ActualChat));
         Assert.Null(Time());
     }
 
