@@ -14,10 +14,14 @@ public class CameraFade : MonoBehaviour {
 		fading = true;
 	}
 
+	// o alpha sobe uma vez por quadro; o OnGUI, chamado varias vezes por quadro, so desenha
+	public virtual void Update () {
+		if (fading) alpha = Mathf.Min(1, alpha + Time.deltaTime / fadeTime);
+	}
+
 	public virtual void OnGUI () {
 		if (!fading) return;
 		if (!fadeTexture) fadeTexture = new Texture2D(1, 1);
-		alpha = Mathf.Min(1, alpha + Time.deltaTime / fadeTime);
 		GUI.depth = -1000;
 		GUI.color = new Color(0, 0, 0, alpha);
 		GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), fadeTexture);
