@@ -30,10 +30,11 @@ namespace UnityEngine
         }
         public void Sleep() { v = w = force = torque = Vector3.zero; sleeping = true; }
         internal Vector3 PointVelocity(Vector3 p) => v + Vector3.Cross(w, p - worldCenterOfMass);
-        /// <summary>Moment of inertia of a solid ball as large as the body's largest collider (0.5 at least).</summary>
-        internal float Inertia
+        /// <summary>Moment of inertia of a solid ball as large as the body's largest of the step's shapes (0.5 at least).</summary>
+        internal float Inertia(List<Collider> shapes)
         {
-            get { float r = Math.Max(0.5f, Physics.Live<Collider>().Where(c => c.HasShape && c.attachedRigidbody == this).Select(c => c.Radius).DefaultIfEmpty(0.5f).Max()); return 0.4f * mass * r * r; }
+            float r = Math.Max(0.5f, shapes.Where(c => c.attachedRigidbody == this).Select(c => c.Radius).DefaultIfEmpty(0.5f).Max());
+            return 0.4f * mass * r * r;
         }
     }
 
@@ -157,17 +158,18 @@ namespace UnityEngine
             hit.point = found.point; hit.collider = found.collider;
             return true;
         }
-        internal void Drive()
+        internal void Drive(List<Collider> shapes)
         {
             var body = attachedRigidbody;
             if (!body) return;
             float r = radius * transform.lossyScale.y;
-            currentRpm = Vector3.Dot(body.PointVelocity(transform.position), transform.forward) / (2 * Mathf.PI * r) * 60;
+            var at = body.PointVelocity(transform.position);
+            currentRpm = Vector3.Dot(at, transform.forward) / (2 * Mathf.PI * r) * 60;
             if (!isGrounded) return;
             if (motorTorque != 0) body.AddForceAtPosition(transform.forward * (motorTorque / r), transform.position);
             // the grip: an impulse at the wheel that stops the body sliding along the wheel's right there
             Vector3 side = transform.right, arm = Vector3.Cross(transform.position - body.worldCenterOfMass, side);
-            float inertia = body.Inertia, impulse = -Vector3.Dot(body.PointVelocity(transform.position), side) / (1 / body.mass + arm.sqrMagnitude / inertia);
+            float inertia = body.Inertia(shapes), impulse = -Vector3.Dot(at, side) / (1 / body.mass + arm.sqrMagnitude / inertia);
             body.v += side * (impulse / body.mass);
             body.w += arm * (impulse / inertia);
         }
@@ -229,14 +231,14 @@ namespace UnityEngine
         /// transforms, then contacts with their push-out and their messages.</summary>
         internal static void Simulate(float dt)
         {
-            foreach (var wheel in Live<WheelCollider>()) wheel.Drive();
             var shapes = Shapes().ToList();
+            foreach (var wheel in Live<WheelCollider>()) wheel.Drive(shapes);
             foreach (var rb in Live<Rigidbody>())
             {
                 if (rb.isKinematic || rb.sleeping) { rb.force = rb.torque = Vector3.zero; continue; }
                 rb.v += (rb.force / rb.mass + (rb.useGravity ? gravity : Vector3.zero)) * dt;
                 rb.v *= Mathf.Clamp01(1 - rb.drag * dt);
-                rb.w += rb.torque / rb.Inertia * dt;
+                rb.w += rb.torque / rb.Inertia(shapes) * dt;
                 rb.w *= Mathf.Clamp01(1 - rb.angularDrag * dt);
                 rb.force = rb.torque = Vector3.zero;
                 var com = rb.worldCenterOfMass;
