@@ -138,6 +138,7 @@ int rollDoublePressDirection;
         
         // ---------------------- Sistema Barrel Roll(Olata)
         rigidbody.AddTorque(-transform.forward * barrelRoll * barrelRollPower );
+        barrelRoll = 0;
         
         
 
@@ -198,13 +199,12 @@ int rollDoublePressDirection;
         // Ha varias formas para rotacionar a aeronave. Porem ha uma que eh menos realista para aeronaves, porem mais "jogavel"
 
         // ---------------------- Sistema de Rolagem Lateral
-        barrelRoll = 0;
 
         // Verifica se o botao horizontal foi pressionado
         if (Input.GetButtonDown("Horizontal"))
         {   // Verifica se esta dentro do tempo de pressionar duas vezes e se eh a mesma direção da primeira pressionada
-            // A second press in the same direction within rollDoublePressTime sets barrelRoll for
-            // this frame only.
+            // A second press in the same direction within rollDoublePressTime sets barrelRoll until
+            // the next physics step applies it.
             if ( rollButtonPressed + rollDoublePressTime > Time.time && rollDoublePressDirection == Input.GetAxisRaw("Horizontal") )                          
             {   // Rotaciona pra direita/esquerda
                 barrelRoll = rollDoublePressDirection;

@@ -109,6 +109,11 @@ public class VehicleJobsTests
         for (int press = 0; press < 2; press++) { Input.Set("Horizontal", 1); Engine.Step(); Input.Set("Horizontal", 0); Engine.Step(); }
         Assert.True(Vector3.Dot(plane.rigidbody.angularVelocity, plane.transform.forward) < -1);
         Assert.True(plane.rigidbody.velocity.magnitude > 5);
+        // A second frame before the next physics step keeps the double press's roll.
+        plane.rigidbody.angularVelocity = Vector3.zero;
+        Input.Set("Horizontal", 1); Engine.Step(); Input.Set("Horizontal", 0); Engine.Step();
+        Input.Set("Horizontal", 1); Engine.Step(); script.Update(); Input.Set("Horizontal", 0); Engine.Step();
+        Assert.True(Vector3.Dot(plane.rigidbody.angularVelocity, plane.transform.forward) < -1);
     }
 
     [Fact]
