@@ -65,7 +65,8 @@ public class PlayerInteration : MonoBehaviour
             rayHitObject.position = new Vector3(10000f, 10000f, 10000f);
         }
 
-        if (Input.GetButtonDown("Interact") || Input.GetButtonDown("Fire1"))
+        // While driving no ray is cast, so the hit is stale and Interact is not handled.
+        if (!ChangeVehicle_Player.isDriving && (Input.GetButtonDown("Interact") || Input.GetButtonDown("Fire1")))
         {
             if (obj_getter.IsHolding())
             {

@@ -51,6 +51,7 @@ public class VehicleJobsTests
     {
         var script = Cart(new Vector3(0, 0.5f, 5));
         var cart = script.gameObject;
+        ((PlayerStatusController)cart.GetComponent("PlayerStatusController")).interact1 = INTERACT1_TYPE.ITEM;
         var rig = GamePlayScene.Player(Vector3.zero);
         var wall = GamePlayScene.Make("Wall", new Vector3(0, 3.3f, -3.5f));
         GamePlayScene.Box(wall, new Vector3(4, 1, 1), Vector3.zero);
@@ -70,6 +71,8 @@ public class VehicleJobsTests
         Assert.True(Vector3.Distance(rig.camera.transform.forward, (cart.transform.position - rig.camera.transform.position).normalized) < 0.01f);
         Engine.Step();
         Assert.Equal(("Transparent/Diffuse", 0.3f), (look.sharedMaterial.shader.name, look.sharedMaterial.color.a));
+        PlayerInput.Press("Interact");
+        Assert.Null(objectHolder.item);
 
         PlayerInput.Press("Interact2");
         Assert.False(ChangeVehicle_Player.isDriving || Active(script) || rig.player.collider.isTrigger);
