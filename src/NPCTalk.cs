@@ -28,6 +28,8 @@ public class NPCTalk : MonoBehaviour {
 	
 	public virtual void Start () {
 		quest_pos = transform.Find ("QuestWaypoint") as Transform;
+        // Counts the chats balloons1, balloons2... that NextChat may move to.
+        while (transform.Find("Head/balloons" + (NumberOfDifferentChats + 1))) NumberOfDifferentChats++;
         LoadBalloons();
 	}
 	public virtual IEnumerator ChangeActualChat(int new_chat) {

@@ -45,7 +45,7 @@ public class QuestJobsTests
     public void EachInteractShowsTheNextBalloonAndTheTalkTypeDecidesWhatFollows()
     {
         Scene();
-        var looper = Npc("Looper", new Vector3(3, 0, 4), new Vector3(3, 0, 2), (TALK_TYPE.LOOP, 2));
+        var looper = Npc("Looper", new Vector3(3, 0, 4), new Vector3(3, 0, 2), (TALK_TYPE.LOOP, 2), (TALK_TYPE.LOOP, 1));
         var guide = Npc("Guide", new Vector3(-3, 0, 4), new Vector3(-3, 0, 2), (TALK_TYPE.NEXT_CHAT, 1), (TALK_TYPE.ONE_TIME, 1));
         Engine.Step();
         var seen = new System.Collections.Generic.List<string>();
@@ -60,6 +60,10 @@ public class QuestJobsTests
         Engine.Run(1);
         Assert.Null(Shown(looper));
         Assert.Equal(1, looper.gameObject.GetComponentsInChildren<MeshRenderer>()[1].material.color.a);
+        looper.NextChat();
+        PlayerInput.WalkTo(rig, Vector3.zero, 0.5f);
+        Talk(looper, 1);
+        Assert.Equal("Looper 2.1", Shown(looper));
     }
 
     [Fact]
