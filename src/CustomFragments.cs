@@ -20,11 +20,10 @@ public void CreateFragments() {
 
 		UnityEngine.Object fragmentPrefab;
 		if (useCustomFragments == true)
-			fragmentPrefab = customFragments[(int)Mathf.Floor(UnityEngine.Random.value * customFragments.Length)];
+			fragmentPrefab = customFragments[UnityEngine.Random.Range(0, customFragments.Length)];
 		else {
-			// Fragment prefabs come from Resources by name; a value of 0.5 gives ceil(1.5) = 2,
-			// "Fragment2".
-			string fragmentName = "Fragment"+Mathf.Ceil(UnityEngine.Random.value * maxFragmentsPrefabNumber);
+			// Fragment prefabs come from Resources by name, "Fragment1" to "Fragment" + maxFragmentsPrefabNumber.
+			string fragmentName = "Fragment"+UnityEngine.Random.Range(1, maxFragmentsPrefabNumber + 1);
 			fragmentName = fragmentName.Replace(" ","");
 			fragmentPrefab = Resources.Load(fragmentName);
 		}

@@ -18,7 +18,7 @@ public void Destroy()
 			continue;
 		// Damage goes per collider, so an object with several colliders in range is hit several
 		// times.
-		coll.gameObject.SendMessage("ApplyDamage", explosionDamage);
+		coll.gameObject.SendMessage("ApplyDamage", explosionDamage, SendMessageOptions.DontRequireReceiver);
 	}
 	if (explosionPrefab)
 		Instantiate(explosionPrefab, transform.position, Quaternion.identity);

@@ -37,9 +37,8 @@ public class Item : MonoBehaviour
     // cria um item basico randomico
     public static ItemType RandomBasicItem ()
     {
-        // Random.value can return 1.0, which gives an index equal to the array length; with 7
-        // elements, 0.999 maps to index 6.
-        int randomIndex = (int) Mathf.Floor(Random.value * basicElements.length);
+        // Random.Range with ints leaves out its maximum, so the index stays below the length.
+        int randomIndex = Random.Range(0, basicElements.length);
         // The element goes through a string and Enum.Parse because the UnityScript Array stores it
         // as an untyped object.
         string randomItem = string.Empty + basicElements[randomIndex];

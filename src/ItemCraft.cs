@@ -107,7 +107,7 @@ public class ItemCraft : MonoBehaviour {
 		// faz os itens "desaparecerem" da cena com um shader
 		foreach (GameObject itemObj in itens) {
 			// The fade runs on separate coroutines; the 3 second wait below ends before the 10
-			// steps of 0.3 s, so objects are destroyed partway through fading.
+			// steps of 0.3 s, so objects are destroyed partway through fading and the fade stops.
 			FadeOutObjects(itemObj.transform);
 		}
 
@@ -145,7 +145,7 @@ public class ItemCraft : MonoBehaviour {
 		render.material.shader = shaderTransparent;
 
 		float itemAlpha = 1;
-		while (itemAlpha > 0) {
+		while (itemAlpha > 0 && render) {
 			render.material.color = new Color( render.material.color.r, render.material.color.g, render.material.color.b, itemAlpha);
 			yield return new WaitForSeconds(0.3f);
 			itemAlpha-=0.1f;

@@ -38,8 +38,8 @@ public class MineAgua : MonoBehaviour {
 			RaycastHit hit;
 			Physics.Raycast(m_camera.transform.position, m_camera.transform.forward, out hit);
 
-			// Only acts when the view ray hits below the water surface height.
-			if (hit.point.y < transform.position.y) {
+			// Only acts when the view ray hits something below the water surface height.
+			if (hit.collider && hit.point.y < transform.position.y) {
 			
 				float yDistance = m_camera.transform.position.y - hit.point.y;
 				float yDistanceToWater = m_camera.transform.position.y - transform.position.y;

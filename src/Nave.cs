@@ -62,10 +62,10 @@ public class Nave : MonoBehaviour
 	public virtual void OnGUI()
 	{
 		if(loadingLevel){
-			if (Application.GetStreamProgressForLevel("GamePlayScene") == 1) { 
+			if (Application.GetStreamProgressForLevel("EndingScene") == 1) { 
 				GUI.depth = -100;
 				GUI.Label (new Rect(Screen.width/2 - 50, Screen.height/2 - 10, 100, 20),
-				           "Loading... " + (Application.GetStreamProgressForLevel("GamePlayScene")*100).ToString()); 
+				           "Loading... " + (Application.GetStreamProgressForLevel("EndingScene")*100).ToString()); 
 			}
 		}
 	}

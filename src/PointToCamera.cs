@@ -16,9 +16,8 @@ public class PointToCamera : MonoBehaviour
 
     public virtual void LateUpdate()
     {
-        // Target is forward*100000 minus camera position, a world point, so the facing is
-        // approximate.
-        transform.LookAt(cam.transform.forward*100000f - cam.transform.position);
+        // Target is the world point 100000 units ahead of the camera.
+        transform.LookAt(cam.transform.position + cam.transform.forward*100000f);
     }
 
     public virtual void Main()
