@@ -123,7 +123,7 @@ public class AddictedToRace : BaseQuest
         }
 
         // Finish is the parent of the "alvo" emitter; within 5 units while timing counts as a win.
-        if (Vector3.Distance(((Component) alvo).transform.parent.position, player.position) < 5
+        if (Vector3.Distance(alvo.transform.parent.position, player.position) < 5
             && questStatus != STATUS_QUEST.COMPLETED && start_time)
         {
             showTime = false;

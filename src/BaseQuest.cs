@@ -127,7 +127,7 @@ public class BaseQuest : MonoBehaviour {
 		// untouched.
 		if(questStatus != STATUS_QUEST.NOT_ACTIVED) return;
 		questStatus = STATUS_QUEST.ACTIVED;	
-		((QuestInfo)janelaQuestScript.questsInfoArray[questID]).quest_status = STATUS_QUEST.ACTIVED;
+		janelaQuestScript.questsInfoArray[questID].quest_status = STATUS_QUEST.ACTIVED;
 		alvo.emit = true;
 	}
 	

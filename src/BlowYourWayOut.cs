@@ -19,14 +19,14 @@ public class BlowYourWayOut : BaseQuest {
 		
 		InvokeRepeating("CheckItemDelivered", 1, 1);		
 		
-		((QuestInfo)janelaQuestScript.questsInfoArray[questID]).questIcon = questIcon;
-		((QuestInfo)janelaQuestScript.questsInfoArray[questID]).description = "The only way to reach the town, is blow you way out through the rocks.\nYou will probably find some energy at the mountains near the beach.\nUse fire to explode the bomb.";
+		janelaQuestScript.questsInfoArray[questID].questIcon = questIcon;
+		janelaQuestScript.questsInfoArray[questID].description = "The only way to reach the town, is blow you way out through the rocks.\nYou will probably find some energy at the mountains near the beach.\nUse fire to explode the bomb.";
 	}
 	
 	override public void ActiveQuest(){		
 		if(questStatus != STATUS_QUEST.NOT_ACTIVED) return;
 		questStatus = STATUS_QUEST.ACTIVED;	
-		((QuestInfo)janelaQuestScript.questsInfoArray[questID]).quest_status = STATUS_QUEST.ACTIVED;
+		janelaQuestScript.questsInfoArray[questID].quest_status = STATUS_QUEST.ACTIVED;
 		alvo.emit = true;
 		
 		// Every NPC gets its end_quest_chat as soon as the quest starts, not when it is completed.
@@ -41,7 +41,7 @@ public class BlowYourWayOut : BaseQuest {
 		if(!muralha && questStatus != STATUS_QUEST.COMPLETED)
 		{
 			questStatus = STATUS_QUEST.COMPLETED;	
-			((QuestInfo)janelaQuestScript.questsInfoArray[questID]).quest_status = STATUS_QUEST.COMPLETED;
+			janelaQuestScript.questsInfoArray[questID].quest_status = STATUS_QUEST.COMPLETED;
 			GiveReward();
 			OnQuestCompleted();
 		}

@@ -54,7 +54,7 @@ public class ChangeVehicle_Player : MonoBehaviour
         animation.Play("riding");
         PlayerStatusController playerStatusController =
             new_vehicle.GetComponent("PlayerStatusController") as PlayerStatusController;
-        Transform transform = new_vehicle.Find("Driver_pos") as Transform;
+        Transform transform = new_vehicle.Find("Driver_pos");
         // Trigger mode keeps the player's collider from pushing against the vehicle it now sits
         // inside.
         collider.isTrigger = true;
@@ -78,7 +78,7 @@ public class ChangeVehicle_Player : MonoBehaviour
         isDriving = false;
         PlayerStatusController playerStatusController =
             actualVehicle.GetComponent("PlayerStatusController") as PlayerStatusController;
-        Vector3 position = (actualVehicle.Find("Leave_pos") as Transform).position;
+        Vector3 position = actualVehicle.Find("Leave_pos").position;
         transform.parent = null;
         // Parent is null here, so local position equals world position at the vehicle's
         // "Leave_pos" child.

@@ -27,8 +27,8 @@ public class Fisherman : BaseQuest {
 		// ready.
 		yield return new WaitForSeconds(2);
 		
-		((QuestInfo)janelaQuestScript.questsInfoArray[questID]).questIcon = questIcon;
-		((QuestInfo)janelaQuestScript.questsInfoArray[questID]).description = "The man at the fishing harbor will only let you fish if you bring to him a wooden push cart.";
+		janelaQuestScript.questsInfoArray[questID].questIcon = questIcon;
+		janelaQuestScript.questsInfoArray[questID].description = "The man at the fishing harbor will only let you fish if you bring to him a wooden push cart.";
 	}
 	
 	/// <summary>
@@ -37,12 +37,12 @@ public class Fisherman : BaseQuest {
 	override public void OnQuestCompleted(){
 		alvo.emit = false;
 		foreach(NPCQuestInfo npc in npcInfo) npc.npcTalkScript.StartCoroutine(npc.npcTalkScript.ChangeActualChat(npc.end_quest_chat));
-		((QuestInfo)janelaQuestScript.questsInfoArray[questID]).quest_status = STATUS_QUEST.COMPLETED;
+		janelaQuestScript.questsInfoArray[questID].quest_status = STATUS_QUEST.COMPLETED;
 	}
 	
 	public void CheckLumberjackQuest(){
 		
-		if(((QuestInfo)janelaQuestScript.questsInfoArray[lumberjackID]).quest_status == STATUS_QUEST.ACTIVED && !changeDialog){
+		if(janelaQuestScript.questsInfoArray[lumberjackID].quest_status == STATUS_QUEST.ACTIVED && !changeDialog){
 			// Switches dialogue to chat 2 once the lumberjack quest becomes active; changeDialog
 			// keeps this from repeating every 2s.
 			foreach(NPCQuestInfo npc in npcInfo) npc.npcTalkScript.StartCoroutine(npc.npcTalkScript.ChangeActualChat(2));

@@ -16,7 +16,7 @@ public void SelfMultiplyStart(object component)  {
 
 public void OnCollisionStay(Collision collisionInfo) {
 	if (!collider.isTrigger)
-		TheDamage(collisionInfo.gameObject as GameObject);
+		TheDamage(collisionInfo.gameObject);
 }
 
 public void OnTriggerStay(Collider collisionCollider) {

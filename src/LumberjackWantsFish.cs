@@ -6,7 +6,7 @@ public class LumberjackWantsFish : BaseQuest {
 
 	public IEnumerator Start(){
 		
-		Transform npc = GameObject.Find("/NPCs/NPCLenhador").transform as Transform;
+		Transform npc = GameObject.Find("/NPCs/NPCLenhador").transform;
 		Initialization("LumberjackWantsFish", 4, ItemType.Bicicleta, npc.position + new Vector3(0,5,5));
 				
 		AddNpc(npc, 2, 4, 4, true);
@@ -18,15 +18,15 @@ public class LumberjackWantsFish : BaseQuest {
 		// The quest window is set after 2 seconds.
 		yield return new WaitForSeconds(2);
 
-		((QuestInfo)janelaQuestScript.questsInfoArray[questID]).questIcon = questIcon;
-		((QuestInfo)janelaQuestScript.questsInfoArray[questID]).description = "The lumberjack of the city is addicted to fishes...\n" +
+		janelaQuestScript.questsInfoArray[questID].questIcon = questIcon;
+		janelaQuestScript.questsInfoArray[questID].description = "The lumberjack of the city is addicted to fishes...\n" +
 																						"He desperately needs you to bring him 3 fishes. In reward he will give to you his bycicle.";
 	}
 	
 	override public void OnQuestCompleted(){
 		alvo.emit = false;
 		foreach(NPCQuestInfo npc in npcInfo) npc.npcTalkScript.StartCoroutine(npc.npcTalkScript.ChangeActualChat(npc.end_quest_chat));
-		((QuestInfo)janelaQuestScript.questsInfoArray[questID]).quest_status = STATUS_QUEST.COMPLETED;
+		janelaQuestScript.questsInfoArray[questID].quest_status = STATUS_QUEST.COMPLETED;
 	}
 	
 	override public void Main(){}

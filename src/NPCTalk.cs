@@ -27,7 +27,7 @@ public class NPCTalk : MonoBehaviour {
 	Transform quest_pos;
 	
 	public virtual void Start () {
-		quest_pos = transform.Find ("QuestWaypoint") as Transform;
+		quest_pos = transform.Find ("QuestWaypoint");
         // Counts the chats balloons1, balloons2... that NextChat may move to.
         while (transform.Find("Head/balloons" + (NumberOfDifferentChats + 1))) NumberOfDifferentChats++;
         LoadBalloons();
@@ -47,7 +47,7 @@ public class NPCTalk : MonoBehaviour {
 	public virtual void LoadBalloons() {
         // Chats live under children named balloons1, balloons2 and so on; if one is missing, the
         // previous balloons stay loaded.
-        var parent = transform.Find("Head/balloons"+ActualChat) as Transform;
+        var parent = transform.Find("Head/balloons"+ActualChat);
         if(!parent) 
         {
 			return;
@@ -63,7 +63,7 @@ public class NPCTalk : MonoBehaviour {
 			// Children must be named 1 to childCount; any other name fails to parse or falls
 			// outside the arrays.
 			n = int.Parse(b.name);
-			balloonRendererArray[n-1] = b.renderer as Renderer;	
+			balloonRendererArray[n-1] = b.renderer;	
 			balloonTextArray[n-1] = b.GetComponent(typeof(MeshRenderer)) as MeshRenderer;
 			((MeshRenderer)balloonTextArray[n-1]).enabled = false;	
 		}

@@ -73,7 +73,7 @@ public class PlayerInteration : MonoBehaviour
                 obj_getter.ReleaseObject(rayHitObject);
                 return;
             }
-            else if ((bool)hitCameraLookAt.rigidbody && hitCameraLookAt.rigidbody.isKinematic) return;
+            else if (hitCameraLookAt.rigidbody && hitCameraLookAt.rigidbody.isKinematic) return;
             else
             {
                 obj_script =
@@ -82,7 +82,7 @@ public class PlayerInteration : MonoBehaviour
                 Transform transform = hitCameraLookAt.transform;
                 // Walks up the parents until one holds a PlayerStatusController, so hits on child
                 // colliders still count.
-                while (!obj_script && (bool)transform.parent)
+                while (!obj_script && transform.parent)
                 {
                     transform = transform.parent;
                     obj_script =
@@ -114,7 +114,7 @@ public class PlayerInteration : MonoBehaviour
         {
             // Clears input so the same press is not handled again by other scripts this frame.
             Input.ResetInputAxes();
-            if ((bool)hitCameraLookAt.rigidbody && hitCameraLookAt.rigidbody.isKinematic) return;
+            if (hitCameraLookAt.rigidbody && hitCameraLookAt.rigidbody.isKinematic) return;
             if (obj_getter.IsHolding())
             {
                 // Of held items, only a fishing rod takes secondary use; anything else ends here.

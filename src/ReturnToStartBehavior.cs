@@ -18,12 +18,12 @@ public class ReturnToStartBehavior : MonoBehaviour
     public virtual void StartReturnAnimation(Vector3 position)
     {
         // Ignores a second request while running or when there is no rigidbody.
-        if (!activeAnimation &&(bool)rigidbody)
+        if (!activeAnimation && rigidbody)
         {
             activeAnimation = true;
             posicaoDestino = position;
             GameObject particle = particlesEfect;
-            if (!(bool)particle){
+            if (!particle){
                 // Falls back to the "ReturnParticles" resource when no effect is assigned.
                 particle = Resources.Load("ReturnParticles") as GameObject;}
             Instantiate(particle, transform.position, Quaternion.identity);
@@ -32,7 +32,7 @@ public class ReturnToStartBehavior : MonoBehaviour
             // units over 3 s.
             Invoke("goUpKinematic", 0.03f);
             rigidbody.isKinematic = true;
-            if ((bool) customCameraReturnEfect) Invoke("startCameraEfect", 2f);
+            if (customCameraReturnEfect) Invoke("startCameraEfect", 2f);
         }
     }
 
@@ -68,7 +68,7 @@ public class ReturnToStartBehavior : MonoBehaviour
         // Ends the rising loop, since goUpKinematic only reschedules while kinematic.
         rigidbody.isKinematic = false;
         activeAnimation = false;
-        if ((bool) customCameraReturnEfect)
+        if (customCameraReturnEfect)
         {
             ParticleEmitter ps = customCameraReturnEfect.GetComponent(typeof(ParticleEmitter)) as ParticleEmitter;
             ps.emit = false;

@@ -11,7 +11,7 @@ public class Throw_line : MonoBehaviour
     public virtual void Start()
     {
         // The assigned head_direction is always replaced by the Player/Head object found by path.
-        head_direction = GameObject.Find("/Player/Head").transform as Transform;
+        head_direction = GameObject.Find("/Player/Head").transform;
     }
 
     public virtual void Update()

@@ -32,7 +32,7 @@ public class objectGetter : MonoBehaviour
     {
         originalScale = rayHitObject.lossyScale;
         objectHolderScript.Grab(hit.rigidbody, hit.point);
-        if ((bool) hit.rigidbody)
+        if (hit.rigidbody)
         {
             // The previous drag is stored so the release can put it back; the high drag damps
             // spinning while carried.

@@ -41,7 +41,7 @@ public class objectHolder : MonoBehaviour
 
     public virtual void Grab(Rigidbody obj, Vector3 posicao)
     {
-        if ((bool) obj)
+        if (obj)
         {
             item = obj;
             // Grab point is stored in the item's local frame so it moves with the item as it
@@ -58,7 +58,7 @@ public class objectHolder : MonoBehaviour
 
     public static Transform GetGrabbedObject()
     {
-        return !(bool) item ? null : item.transform;
+        return !item ? null : item.transform;
     }
 
     /// <summary>
@@ -75,7 +75,7 @@ public class objectHolder : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        if ((bool) item)
+        if (item)
         {
             forcePosition = item.position + item.rotation*anchorLocalPosition;
             // Past distanceDrop the item is let go, although objectGetter keeps the drag it set.
@@ -83,7 +83,7 @@ public class objectHolder : MonoBehaviour
             {
                 int bouyance = 1;
                 // Gravity is taken in the item's frame and doubled, opposite the pull.
-                item.AddForceAtPosition((float) -2*(item.rotation*Physics.gravity)*bouyance, forcePosition);
+                item.AddForceAtPosition(-2*(item.rotation*Physics.gravity)*bouyance, forcePosition);
                 Vector3 vector = transform.position - forcePosition;
                 // The pull grows faster than distance: a 2-unit gap with forcePower 100 gives
                 // 2*(0.5+2)*100 = 500.
@@ -91,7 +91,7 @@ public class objectHolder : MonoBehaviour
                 item.AddForceAtPosition(forceLowPass, forcePosition);
                 // Friction against velocity is strongest near the anchor and gone once the gap
                 // reaches 10 units.
-                frictionLowPass = (float) checked(0 - friction)*item.velocity*bouyance*Mathf.Max(0f, 10 - vector.magnitude);
+                frictionLowPass = -friction*item.velocity*bouyance*Mathf.Max(0f, 10 - vector.magnitude);
                 item.AddForceAtPosition(frictionLowPass, forcePosition);
                 float tforceSmooth = 0.8f;
                 translationForceLowPass = (1f - tforceSmooth)*translationForceLowPass +
@@ -117,7 +117,7 @@ public class objectHolder : MonoBehaviour
 
     public virtual void LateUpdate()
     {
-        if ((bool) item)
+        if (item)
         {
             // Any speed above speedTreshHold is zeroed, not clamped.
             if (!(item.velocity.magnitude <= speedTreshHold))
