@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Timed race: stepping near the start mark starts a 75 s countdown, reaching the target before it
@@ -46,9 +44,9 @@ public class AddictedToRace : BaseQuest
         InvokeRepeating("CheckItemDelivered", 1, 0.2f);
         // Waits 2 s before writing quest window info, which needs the quest window ready.
         yield return new WaitForSeconds(2f);
-        RuntimeServices.SetProperty(janelaQuestScript.questsInfoArray[questID], "questIcon", questIcon);
-        RuntimeServices.SetProperty(janelaQuestScript.questsInfoArray[questID], "description",
-            RuntimeServices.op_Addition("You found I guy in a beach that don't believe you can reach town as fast as he can.\n","I think it's better get a fast vehicle and make him eat dust."));
+        janelaQuestScript.questsInfoArray[questID].questIcon = questIcon;
+        janelaQuestScript.questsInfoArray[questID].description = "You found I guy in a beach that don't believe you can reach town as fast as he can.\n" +
+            "I think it's better get a fast vehicle and make him eat dust.";
     }
     
     public override void OnGUI()
@@ -78,8 +76,7 @@ public class AddictedToRace : BaseQuest
         if (questStatus != STATUS_QUEST.NOT_ACTIVED)
             return;
         questStatus = STATUS_QUEST.ACTIVED;
-        RuntimeServices.SetProperty(janelaQuestScript.questsInfoArray[questID], "quest_status",
-            STATUS_QUEST.ACTIVED);
+        janelaQuestScript.questsInfoArray[questID].quest_status = STATUS_QUEST.ACTIVED;
     }
 
     public override void CheckItemDelivered()
@@ -94,21 +91,16 @@ public class AddictedToRace : BaseQuest
                 start_time = false;
                 alvo.emit = false; 
                 questStatus = STATUS_QUEST.NOT_ACTIVED;
-                RuntimeServices.SetProperty(janelaQuestScript.questsInfoArray[questID], "quest_status",
-                    STATUS_QUEST.NOT_ACTIVED);
+                janelaQuestScript.questsInfoArray[questID].quest_status = STATUS_QUEST.NOT_ACTIVED;
             }
         }
         // Countdown starts once the player's collider is within 3 units of the start mark.
         if (questStatus == STATUS_QUEST.ACTIVED && !start_time)
         {
-            Collider[] hitColliders;
-            hitColliders = Physics.OverlapSphere(initialMark.position, 3f);
-            int i = 0;
-            Collider[] colliderArray = hitColliders;
-            var colliderArrayLength = colliderArray.Length;
-            while (i < colliderArrayLength)
+            Collider[] hitColliders = Physics.OverlapSphere(initialMark.position, 3f);
+            foreach (Collider hitCollider in hitColliders)
             {
-                if (RuntimeServices.EqualityOperator(colliderArray[i], player.collider))
+                if (hitCollider == player.collider)
                 {
                     start_time = true;
                     // Deadline is absolute, so remaining time is tempo_final minus the current
@@ -118,7 +110,6 @@ public class AddictedToRace : BaseQuest
                     showTime = true;
                     break;
                 }
-                i = checked(i + 1);
             }
         }
 
@@ -137,13 +128,10 @@ public class AddictedToRace : BaseQuest
     {
         if (itemReward != ItemType.INVALID)
             Item.CreateItem(itemReward, positionReward);
-        NPCQuestInfo npc;
-        IEnumerator iterator = UnityRuntimeServices.GetEnumerator(npcInfo);
-        while (iterator.MoveNext())
+        foreach (NPCQuestInfo npc in npcInfo)
         {
-            npc = (NPCQuestInfo) RuntimeServices.Coerce(iterator.Current, typeof (NPCQuestInfo));
             // Switches every listed NPC to its after-quest chat.
-            npc.npcTalkScript.StartCoroutine_Auto(npc.npcTalkScript.ChangeActualChat(npc.after_quest_chat));
+            npc.npcTalkScript.StartCoroutine(npc.npcTalkScript.ChangeActualChat(npc.after_quest_chat));
         }
     }
 
@@ -151,13 +139,10 @@ public class AddictedToRace : BaseQuest
     {
         // Completion turns off the target effect and sets each NPC's end-quest chat.
         alvo.emit = false;
-        RuntimeServices.SetProperty(janelaQuestScript.questsInfoArray[questID], "quest_status", STATUS_QUEST.COMPLETED);
-        NPCQuestInfo npc;
-        IEnumerator iterator = UnityRuntimeServices.GetEnumerator(npcInfo);
-        while (iterator.MoveNext())
+        janelaQuestScript.questsInfoArray[questID].quest_status = STATUS_QUEST.COMPLETED;
+        foreach (NPCQuestInfo npc in npcInfo)
         {
-            npc = (NPCQuestInfo) RuntimeServices.Coerce(iterator.Current, typeof (NPCQuestInfo));
-            npc.npcTalkScript.StartCoroutine_Auto(npc.npcTalkScript.ChangeActualChat(npc.end_quest_chat));
+            npc.npcTalkScript.StartCoroutine(npc.npcTalkScript.ChangeActualChat(npc.end_quest_chat));
         }
     }
 

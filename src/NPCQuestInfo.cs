@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -17,15 +16,14 @@ public class NPCQuestInfo
     public NPCTalk npcTalkScript;
     public UnityScript.Lang.Array items;
 
-    public NPCQuestInfo(Transform npc, int activeqc, int endqc, object afterqc)
+    public NPCQuestInfo(Transform npc, int activeqc, int endqc, int afterqc)
     {
         name = npc.transform.name;
         npcTalkScript = (NPCTalk) npc.GetComponent("NPCTalk");
         this.npc = npc;
         active_quest_chat = activeqc;
         end_quest_chat = endqc;
-        // Argument is an object unboxed as int; any other boxed type throws.
-        after_quest_chat = RuntimeServices.UnboxInt32(afterqc);
+        after_quest_chat = afterqc;
         items = new UnityScript.Lang.Array();
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -29,7 +28,7 @@ public class rotateWheel : MonoBehaviour
         transform.Rotate(new Vector3(getAngleFromRpm(lastRpm), 0, 0));
         var hit = new WheelHit();
         wheel.GetGroundHit(out hit);
-        if(!RuntimeServices.EqualityOperator(hit, null) && wheel.isGrounded) {
+        if(wheel.isGrounded) {
             // Projects the contact onto the wheel's up axis, then lifts it one scaled radius. Off
             // the ground, the wheel hangs at full suspension travel.
             var newPosition = wheel.transform.position + Vector3.Project(hit.point - wheel.transform.position, wheel.transform.up);

@@ -13,37 +13,12 @@ namespace Boo.Lang.Runtime
     {
         const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
-        public static void SetProperty(object target, string name, object value)
-        {
-            var type = target.GetType();
-            var field = type.GetField(name, Members);
-            if (field != null) field.SetValue(target, Coerce(value, field.FieldType));
-            else type.GetProperty(name, Members).SetValue(target, Coerce(value, type.GetProperty(name, Members).PropertyType));
-        }
-
         public static object GetProperty(object target, string name)
         {
             var type = target.GetType();
             var field = type.GetField(name, Members);
             return field != null ? field.GetValue(target) : type.GetProperty(name, Members).GetValue(target);
         }
-
-        public static string op_Addition(string a, string b) => a + b;
-
-        public static bool EqualityOperator(object a, object b)
-        {
-            if (a is UnityEngine.Object || b is UnityEngine.Object) return (a as UnityEngine.Object) == (b as UnityEngine.Object);
-            return Equals(a, b);
-        }
-
-        public static object Coerce(object value, Type type)
-        {
-            if (value == null || type.IsInstanceOfType(value)) return value;
-            if (type.IsEnum) return Enum.ToObject(type, value);
-            return Convert.ChangeType(value, type);
-        }
-
-        public static int UnboxInt32(object value) => Convert.ToInt32(value);
     }
 }
 
@@ -77,7 +52,5 @@ namespace UnityScript.Lang
             try { return method.Invoke(target, args); }
             catch (TargetInvocationException e) { throw e.InnerException; }
         }
-
-        public static IEnumerator GetEnumerator(object value) => ((IEnumerable)value).GetEnumerator();
     }
 }
