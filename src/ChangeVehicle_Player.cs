@@ -54,15 +54,14 @@ public class ChangeVehicle_Player : MonoBehaviour
         animation.Play("riding");
         PlayerStatusController playerStatusController =
             new_vehicle.GetComponent("PlayerStatusController") as PlayerStatusController;
-        Transform transform = new_vehicle.Find("Driver_pos");
+        Transform driverSeat = new_vehicle.Find("Driver_pos");
         // Trigger mode keeps the player's collider from pushing against the vehicle it now sits
         // inside.
         collider.isTrigger = true;
-        // The local name shadows the component's transform; this line parents the player to the
-        // seat, not to the vehicle root.
-        this.transform.parent = transform;
-        this.transform.localPosition = Vector3.zero;
-        this.transform.localRotation = Quaternion.identity;
+        // The player is parented to the seat, not to the vehicle root.
+        transform.parent = driverSeat;
+        transform.localPosition = Vector3.zero;
+        transform.localRotation = Quaternion.identity;
         walker_script.enabled = false;
         // Radius 18 and minimum angle 18 frame the vehicle; the camera follows and targets the
         // vehicle itself.
@@ -86,7 +85,7 @@ public class ChangeVehicle_Player : MonoBehaviour
         walker_script.enabled = true;
         // Restores the on-foot camera: radius 8, minimum angle -30, targeting the player's camera
         // target child.
-        SetCameraNewProperties(8, -30f, base.transform, base.transform.Find("ThirdPersonCameraTarget"), true);
+        SetCameraNewProperties(8, -30f, transform, transform.Find("ThirdPersonCameraTarget"), true);
         actualVehicle = null;
         playerStatusController.SetActive(false);
         collider.isTrigger = false;

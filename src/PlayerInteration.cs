@@ -28,21 +28,17 @@ public class PlayerInteration : MonoBehaviour
     public virtual void LateUpdate()
     {
         Vector3 forward = playerCamera.transform.forward;
-        Vector3 position2 = playerCamera.transform.position;
-        Vector3 position3 = rayOrigin.transform.position;
-        Vector3 position4 = playerCamera.transform.position;
         // The ray starts in front of the camera, at the rayOrigin distance minus 0.1, so nearer
         // objects are not hit.
-        Ray ray = new Ray(position2 + forward*(Vector3.Distance(position3, position4) - 0.1f),
-            playerCamera.transform.forward);
+        Ray ray = new Ray(playerCamera.transform.position + forward*(Vector3.Distance(rayOrigin.transform.position, playerCamera.transform.position) - 0.1f),
+            forward);
         if (!ChangeVehicle_Player.isDriving)
         {
             if (obj_getter.IsHolding())
             {
                 // While holding, aim points along the view at the holder's distance so the aim
                 // follows the carried object.
-                Vector3 position6 = playerCamera.transform.position + playerCamera.transform.forward*Vector3.Distance(holder.transform.position, playerCamera.transform.position);
-                rayOrigin.LookAt(position6);
+                rayOrigin.LookAt(playerCamera.transform.position + forward*Vector3.Distance(holder.transform.position, playerCamera.transform.position));
             }
             else if (Physics.Raycast(ray, out hitCameraLookAt, rayDistance))
             {
@@ -51,8 +47,7 @@ public class PlayerInteration : MonoBehaviour
             }
             else
             {
-                Vector3 position7 = playerCamera.transform.position + playerCamera.transform.forward*1000000f;
-                rayOrigin.LookAt(position7);
+                rayOrigin.LookAt(playerCamera.transform.position + forward*1000000f);
                 // Marker is parked far off-scene so it shows no hit.
                 rayHitObject.position = new Vector3(10000f, 10000f, 10000f);
                 // Nothing was hit, so input is skipped this frame; the early return stops use of
@@ -79,14 +74,14 @@ public class PlayerInteration : MonoBehaviour
                 obj_script =
                     hitCameraLookAt.transform.GetComponent("PlayerStatusController") as
                         PlayerStatusController;
-                Transform transform = hitCameraLookAt.transform;
+                Transform hitTransform = hitCameraLookAt.transform;
                 // Walks up the parents until one holds a PlayerStatusController, so hits on child
                 // colliders still count.
-                while (!obj_script && transform.parent)
+                while (!obj_script && hitTransform.parent)
                 {
-                    transform = transform.parent;
+                    hitTransform = hitTransform.parent;
                     obj_script =
-                        transform.transform.GetComponent("PlayerStatusController") as PlayerStatusController;
+                        hitTransform.GetComponent("PlayerStatusController") as PlayerStatusController;
                 }
 
                 if (obj_script)
@@ -95,9 +90,9 @@ public class PlayerInteration : MonoBehaviour
                     switch (interact)
                     {
                         case INTERACT1_TYPE.ITEM:
-                            Item item = transform.transform.GetComponent("Item") as Item;
+                            Item item = hitTransform.GetComponent("Item") as Item;
                             if (item && item.GetItemType() == ItemType.Peixe)
-                                transform.transform.SendMessage("Kill");
+                                hitTransform.SendMessage("Kill");
                             obj_getter.HoldObject(rayHitObject, hitCameraLookAt);
                             break;
                         case INTERACT1_TYPE.NPC:

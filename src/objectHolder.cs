@@ -84,28 +84,27 @@ public class objectHolder : MonoBehaviour
                 int bouyance = 1;
                 // Gravity is taken in the item's frame and doubled, opposite the pull.
                 item.AddForceAtPosition(-2*(item.rotation*Physics.gravity)*bouyance, forcePosition);
-                Vector3 vector = transform.position - forcePosition;
+                Vector3 toHolder = transform.position - forcePosition;
                 // The pull grows faster than distance: a 2-unit gap with forcePower 100 gives
                 // 2*(0.5+2)*100 = 500.
-                forceLowPass = vector*(0.5f + vector.magnitude)*forcePower*bouyance;
+                forceLowPass = toHolder*(0.5f + toHolder.magnitude)*forcePower*bouyance;
                 item.AddForceAtPosition(forceLowPass, forcePosition);
                 // Friction against velocity is strongest near the anchor and gone once the gap
                 // reaches 10 units.
-                frictionLowPass = -friction*item.velocity*bouyance*Mathf.Max(0f, 10 - vector.magnitude);
+                frictionLowPass = -friction*item.velocity*bouyance*Mathf.Max(0f, 10 - toHolder.magnitude);
                 item.AddForceAtPosition(frictionLowPass, forcePosition);
                 float tforceSmooth = 0.8f;
                 translationForceLowPass = (1f - tforceSmooth)*translationForceLowPass +
                                           0f*tforceSmooth*(transform.position - positionPrevious)*bouyance*forcePower*
-                                          Mathf.Max(0f, 10 - vector.magnitude);
+                                          Mathf.Max(0f, 10 - toHolder.magnitude);
                 item.AddForceAtPosition(translationForceLowPass, forcePosition);
-                Quaternion quaternion = default(Quaternion);
-                quaternion.eulerAngles = new Vector3(0f,
+                Quaternion playerTurn = Quaternion.Euler(0f,
                     transform.parent.parent.rotation.eulerAngles.y - originalPlayerRotation.eulerAngles.y, 0f);
                 // Torque scales with the gap; at 0 units the factor is 10.
-                float torqueMagnitude = 10f*(vector.magnitude + 1f);
+                float torqueMagnitude = 10f*(toHolder.magnitude + 1f);
                 Vector3 torque =
                     FixedAngles(
-                        (quaternion*originalItemRotation*Quaternion.Inverse(item.rotation)).eulerAngles)*torqueMagnitude;
+                        (playerTurn*originalItemRotation*Quaternion.Inverse(item.rotation)).eulerAngles)*torqueMagnitude;
                 item.AddTorque(torque);
             }
             else
