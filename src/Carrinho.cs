@@ -101,7 +101,7 @@ bool activate;
 
         //Setando o angulo do volante
         float frontWheelsTurnAngle = torqueY * 20;	
-        // Only the front wheels' look turns; steering force is not applied in the shown code.
+        // Only the front wheels' look turns; no steering force is applied.
         frontWheels.localEulerAngles = new Vector3(frontWheels.localEulerAngles.x, frontWheelsTurnAngle, frontWheels.localEulerAngles.z);
     }
 

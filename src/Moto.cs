@@ -122,12 +122,12 @@ public class Moto : MonoBehaviour
 	public virtual void GetInput(){
 		forwardThortle = Input.GetAxis("Vertical");
 		torqueY = Input.GetAxis("Horizontal");
-		float direcaoDaMerda = GetSpeedMultiply();
+		float speedMulti = GetSpeedMultiply();
 		// Steering range shrinks with speed: steerPower 20 at multiply 0.5 allows 10 degrees.
-		float steerAngle = torqueY * steerPower * direcaoDaMerda;
-		Vector3 vetorSujo = frontWheelsContainer.localEulerAngles;
-		vetorSujo.y = steerAngle;
-		frontWheelsContainer.localEulerAngles = vetorSujo;
+		float steerAngle = torqueY * steerPower * speedMulti;
+		Vector3 wheelsAngles = frontWheelsContainer.localEulerAngles;
+		wheelsAngles.y = steerAngle;
+		frontWheelsContainer.localEulerAngles = wheelsAngles;
 	}
 	
 	public virtual void SetupCenterOfMass(){

@@ -41,17 +41,17 @@ public class ReturnToStart : MonoBehaviour
                 else if (other.transform.position.y < transform.position.y - 2)
                 {
                
-                    ReturnToStartBehavior toWeSpawn = other.attachedRigidbody.gameObject.GetComponent(
+                    ReturnToStartBehavior returnBehavior = other.attachedRigidbody.gameObject.GetComponent(
                         typeof(ReturnToStartBehavior)) as ReturnToStartBehavior;
 
                     // The behaviour is added on first fall and reused afterwards.
-                    if (toWeSpawn == null)
-                        toWeSpawn = other.attachedRigidbody.gameObject.AddComponent(typeof(ReturnToStartBehavior)) as ReturnToStartBehavior;
+                    if (returnBehavior == null)
+                        returnBehavior = other.attachedRigidbody.gameObject.AddComponent(typeof(ReturnToStartBehavior)) as ReturnToStartBehavior;
                 
                             // A return already in progress is not restarted on later trigger
                             // calls.
-                            if (!toWeSpawn.isActiveAnimation())
-                                toWeSpawn.StartReturnAnimation(startPosition.position);
+                            if (!returnBehavior.isActiveAnimation())
+                                returnBehavior.StartReturnAnimation(startPosition.position);
                 }
     }
 
