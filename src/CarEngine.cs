@@ -4,10 +4,10 @@ using UnityEngine;
 [Serializable]
 public class CarEngine : MonoBehaviour
 {
-    public UnityEngine.GameObject wheelFR;
-    public UnityEngine.GameObject wheelFL;
-    public UnityEngine.GameObject wheelBR;
-    public UnityEngine.GameObject wheelBL;
+    public GameObject wheelFR;
+    public GameObject wheelFL;
+    public GameObject wheelBR;
+    public GameObject wheelBL;
     public int enginePower;
     public int steerPower;
     public Vector3 centerOfMass;

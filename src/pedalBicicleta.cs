@@ -4,11 +4,7 @@ using UnityEngine;
 [Serializable]
 public class pedalBicicleta : MonoBehaviour
 {
-    public UnityEngine.Transform roda;
-    
-    public pedalBicicleta()
-    {
-    }
+    public Transform roda;
     
     public virtual void Update() {
         // Copies the wheel's world rotation each frame, so the pedal always shares its

@@ -4,7 +4,7 @@ using UnityEngine;
 [Serializable]
 public class rotateWheel : MonoBehaviour
 {
-    public UnityEngine.WheelCollider wheel;
+    public WheelCollider wheel;
     public int notCollidingRpmDecreaseRate;
     public bool useDecreaseRate;
     private float lastRpm;

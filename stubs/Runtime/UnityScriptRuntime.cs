@@ -1,26 +1,11 @@
-// Stand-in for the UnityScript runtime that the game's scripts were converted from: Boo's
-// RuntimeServices, UnityScript's dynamic Array and UnityRuntimeServices, with the members the scripts
-// call, done with plain reflection.
+// Stand-in for the UnityScript runtime that the game's scripts were converted from: UnityScript's
+// dynamic Array and UnityRuntimeServices, with the members the scripts call, done with plain
+// reflection.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-
-namespace Boo.Lang.Runtime
-{
-    public static class RuntimeServices
-    {
-        const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
-        public static object GetProperty(object target, string name)
-        {
-            var type = target.GetType();
-            var field = type.GetField(name, Members);
-            return field != null ? field.GetValue(target) : type.GetProperty(name, Members).GetValue(target);
-        }
-    }
-}
 
 namespace UnityScript.Lang
 {
@@ -43,11 +28,18 @@ namespace UnityScript.Lang
 
     public static class UnityRuntimeServices
     {
-        public static object GetProperty(object target, string name) => Boo.Lang.Runtime.RuntimeServices.GetProperty(target, name);
+        const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        public static object GetProperty(object target, string name)
+        {
+            var type = target.GetType();
+            var field = type.GetField(name, Members);
+            return field != null ? field.GetValue(target) : type.GetProperty(name, Members).GetValue(target);
+        }
 
         public static object Invoke(object target, string name, object[] args, Type scriptBaseType)
         {
-            var method = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+            var method = target.GetType().GetMethods(Members)
                 .First(m => m.Name == name && m.GetParameters().Length == args.Length);
             try { return method.Invoke(target, args); }
             catch (TargetInvocationException e) { throw e.InnerException; }
